@@ -66,9 +66,8 @@ public class LevelFailed : BaseMenu
 		OrderController.instance.ClearList();
 		SoundManager.Instance.Play_OneShot (SoundManager.Instance.button_Click);
 		MenuManager.Instance.PopMenu();
-		// Here level is raised rather than currentLevel, so a failed level still unlocks the next
-		// one.
-		GameManager.Instance.level = GameManager.Instance.level + 1;
+		// Moves on to the level after the failed one.
+		GameManager.Instance.currentLevel = GameManager.Instance.currentLevel + 1;
 		MenuManager.Instance.PushMenu(GameManager.GameState.Shopping);
 		MenuManager.Instance.PushMenu(GameManager.GameState.TargetScreen);
 	}

@@ -29,9 +29,8 @@ public class MachineRepair : BaseMenu
     {
         SoundManager.Instance.Play_OneShot(SoundManager.Instance.button_Click);
 
-        // Strictly greater, so a player holding exactly the price cannot pay; on failure nothing
-        // happens and the popup stays open.
-        if (GameManager.Instance.coins > price)
+        // On failure nothing happens and the popup stays open.
+        if (GameManager.Instance.coins >= price)
         {
             GameManager.Instance.coins -= price;
             if (GameManager.Instance.currentLevel == 14) {

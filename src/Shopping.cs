@@ -57,9 +57,9 @@ public class Shopping : BaseMenu
 	void Start ()
 	{
         isPlaying = false;
-        // Flattens category and level into one index with 20 levels per category, e.g. category 2,
-        // level 3 gives 23; it indexes the GameStats tables.
-        level = GameManager.Instance.currentLevel + (GameManager.Instance.currentCategory * 20) - 20;
+        // currentLevel already counts across categories (category 2 starts at 20); it indexes the
+        // GameStats tables.
+        level = GameManager.Instance.currentLevel;
         // The first five flattened levels show the power-up tutorial hints.
         if (level <= 5)
         {
@@ -275,10 +275,10 @@ public class Shopping : BaseMenu
         {
             SoundManager.Instance.loop.Stop();
             SoundManager.Instance.Play_OneShot(SoundManager.Instance.icecream);
-			candyButton.GetComponent<TransitionScale>().enabled = false;
+			icecreamButton.GetComponent<TransitionScale>().enabled = false;
             starBurst.SetActive(true);
             if (tutorial == 1) {
-                tutCandy.SetActive(false);
+                tutIcecream.SetActive(false);
             }
             GameManager.Instance.icecreams -= 1;
             timerBar.fillAmount = 1;
@@ -293,7 +293,7 @@ public class Shopping : BaseMenu
         {
 			SoundManager.Instance.loop.Stop();
 			SoundManager.Instance.Play_OneShot(SoundManager.Instance.candy);
-			icecreamButton.GetComponent<TransitionScale>().enabled = false;
+			candyButton.GetComponent<TransitionScale>().enabled = false;
             starBurst.SetActive(true);
 			GameManager.Instance.candies -= 1;
             if (tutorial == 1)

@@ -19,19 +19,19 @@ public class Store : BaseMenu
     // Use this for initialization
     void Start()
     {
-        // Opened from the level target screen; the upgrades flag jumps straight to the machines
-        // tab.
+        // Opened from the level target screen, the dialogue box slides in.
         if (GameManager.Instance.previousState == GameManager.GameState.TargetScreen)
         {
             dialogueBox.GetComponent<TransitionMove>().enabled = true;
-            if (GameManager.Instance.upgrades)
-            {
-                TabSwitch(2);
-            }
         }
         else
         {
             dialogueBox.GetComponent<TransitionMove>().enabled = false;
+        }
+        // The upgrades flag jumps straight to the machines tab.
+        if (GameManager.Instance.upgrades)
+        {
+            TabSwitch(2);
         }
         // Lock popups send the player to the machines tab so the locked machine is visible.
         if (GameManager.Instance.previousState == GameManager.GameState.CardLock || GameManager.Instance.previousState == GameManager.GameState.ScannerLock)
