@@ -1,4 +1,7 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -11,9 +14,11 @@ using Xunit;
 public abstract class Play
 {
     protected GameManager game;
+    protected StringWriter output = new StringWriter();
 
     protected Play()
     {
+        Console.SetOut(output);
         Frames.Clear();
         PlayerPrefs.DeleteAll();
         OrderController.orderList.Clear();
@@ -26,11 +31,22 @@ public abstract class Play
         Player.Run(command);
     }
 
+    protected static Stack Menus
+    {
+        get { return MenuManager.Instance.navigationManager.navigationStacks["menus"]; }
+    }
+
     protected static T Top<T>() where T : BaseMenu
     {
-        object top = MenuManager.Instance.navigationManager.navigationStacks["menus"].Peek();
-        Assert.IsType<T>(top);
-        return (T)top;
+        return Assert.IsType<T>(Menus.Peek());
+    }
+
+    /// <summary>What the game printed since the last call.</summary>
+    protected string Printed()
+    {
+        string text = output.ToString();
+        output.GetStringBuilder().Clear();
+        return text;
     }
 
     /// <summary>The loading screen, then the current level's target screen over the shop.</summary>
