@@ -73,6 +73,14 @@ public abstract class Play
         Run("wait 0.1");
     }
 
+    /// <summary>The target screen, the shopping phase, then the first customer at the till.</summary>
+    protected void Checkout()
+    {
+        Launch();
+        Shop();
+        Run("wait 2.1");
+    }
+
     /// <summary>One customer at the till: each item priced, added and bagged, then paid and handed the receipt.</summary>
     protected void ServeCustomer(string payment, string machine)
     {
