@@ -136,29 +136,37 @@ public static class Player
     /// </summary>
     static void Click(string[] words)
     {
+        GameObject named = null;
         foreach (GameObject go in Active())
         {
             if (words.Length > 2 && go.name == words[1])
             {
-                Button button = go.GetComponent<Button>();
-                if (button != null && !button.interactable)
-                {
-                    Console.WriteLine(go.name + " is not interactable");
-                    return;
-                }
-                if (Call(go, words[2], words.Length > 3 ? words[3] : null))
-                {
-                    return;
-                }
+                named = go;
+                break;
             }
         }
-        string argument = words.Length > 2 ? words[2] : null;
+        int at = named == null ? 1 : 2;
+        string method = words[at];
+        string argument = words.Length > at + 1 ? words[at + 1] : null;
+        if (named != null)
+        {
+            Button button = named.GetComponent<Button>();
+            if (button != null && !button.interactable)
+            {
+                Console.WriteLine(named.name + " is not interactable");
+                return;
+            }
+            if (Call(named, method, argument))
+            {
+                return;
+            }
+        }
         List<BaseMenu> menus = Menus();
         if (menus.Count > 0)
         {
             foreach (GameObject go in Tree(menus[menus.Count - 1].gameObject))
             {
-                if (go.activeInHierarchy && Call(go, words[1], argument))
+                if (go.activeInHierarchy && Call(go, method, argument))
                 {
                     return;
                 }
@@ -166,7 +174,7 @@ public static class Player
         }
         foreach (GameObject go in Active())
         {
-            if (Call(go, words[1], argument))
+            if (Call(go, method, argument))
             {
                 return;
             }

@@ -58,6 +58,23 @@ public static class Scene
                 menuManager.menus[i].AddComponent(menuTypes[i]);
             }
         }
+        // The category and level buttons stand on their screens, locked until the screen unlocks them.
+        ScenarioSelection categories = menuManager.menus[(int)GameManager.GameState.ScenarioSelection].GetComponent<ScenarioSelection>();
+        for (int i = 0; i < 2; i++)
+        {
+            Lock(categories.category[i], categories.locks[i]);
+        }
+        LevelSelection levels = menuManager.menus[(int)GameManager.GameState.LevelSelection].GetComponent<LevelSelection>();
+        Disabled<TransitionMove>(levels.scroll);
+        foreach (GameObject button in levels.levelButtons)
+        {
+            ItemPlaceHolder locks = button.GetComponent<ItemPlaceHolder>();
+            Lock(button, locks.lockedScreen);
+            locks.lockImage.SetActive(true);
+        }
+        Store store = menuManager.menus[(int)GameManager.GameState.Store].GetComponent<Store>();
+        store.cardReaderLock.SetActive(true);
+        store.barcodeReaderLock.SetActive(true);
 
         Root(Blanks.Create("SoundManager", null, true)).AddComponent<SoundManager>();
         GameObject ads = Root(new GameObject("AdsManager"));
@@ -65,6 +82,13 @@ public static class Scene
         ads.AddComponent<RewardedVideo>();
         Root(new GameObject("InAppPurchases")).AddComponent<InAppPurchases>();
         Root(Blanks.Create("GameManager", null, true)).AddComponent<GameManager>();
+    }
+
+    static void Lock(GameObject button, GameObject shownLock)
+    {
+        button.SetActive(true);
+        button.GetComponent<Button>().interactable = false;
+        shownLock.SetActive(true);
     }
 
     static GameObject Root(GameObject go)
