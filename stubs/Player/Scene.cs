@@ -211,7 +211,7 @@ public static class Scene
                 Move(item, 500f, 150f, false, belt.OrderAtFinalPosition);
                 Disabled<OrderDragable>(item);
                 Disabled<TransitionScale>(item);
-                Child("price", Child("priceTag", item, 0f, 30f), 0f, 0f).AddComponent<Text>();
+                Child("price" + k, Child("priceTag", item, 0f, 30f), 0f, 0f).AddComponent<Text>();
                 Box(item, 50f);
             }
             gamePlay.orderControllers[category] = belt;

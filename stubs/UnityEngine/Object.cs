@@ -79,11 +79,6 @@ namespace UnityEngine
             obj.destroyed = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Instantiate(original, null, false);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return Instantiate(original, parent, false);
@@ -140,10 +135,6 @@ namespace UnityEngine
         /// <summary>The stand-in's own: a placeholder for an object that the scene held.</summary>
         public bool blank;
         public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -247,14 +238,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public void SendMessage(string methodName)
-        {
-            foreach (Component c in components.ToArray())
-            {
-                Engine.Call(c, methodName);
-            }
-        }
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (GameObject go in Engine.objects)
@@ -286,12 +269,6 @@ namespace UnityEngine
         {
             get { return go.name; }
             set { go.name = value; }
-        }
-
-        public string tag
-        {
-            get { return go.tag; }
-            set { go.tag = value; }
         }
 
         public bool CompareTag(string tag)
@@ -385,11 +362,7 @@ namespace UnityEngine
         internal double resumeAt;
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
 
