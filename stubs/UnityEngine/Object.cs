@@ -65,8 +65,8 @@ namespace UnityEngine
             GameObject go = obj as GameObject;
             if (go != null)
             {
-                go.transform.SetParent(null, false);
                 Engine.DestroyTree(go);
+                go.transform.SetParent(null, false);
                 return;
             }
             Component c = obj as Component;

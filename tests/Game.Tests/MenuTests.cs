@@ -54,15 +54,22 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void RateUsOpensTheStorePageAndQuitEndsThePlayer()
+    public void RateUsOpensTheStorePageAndCloses()
     {
         Home();
         Run("click RateUsButtonCallBack");
         Run("click YesBtnCallBack");
         Assert.Contains("OpenURL: market://details?id=", Printed());
+        Top<MainMenu>();
         Run("click RateUsButtonCallBack");
         Run("click NoBtnCallBack");
         Top<MainMenu>();
+    }
+
+    [Fact]
+    public void QuitShowsAnInterstitialUnlessAdsAreRemovedAndYesEndsThePlayer()
+    {
+        Home();
         Run("click QuitButtonCallBack");
         Run("click NoBtnCallBack");
         Assert.Contains("Advertisement: video", Printed());
