@@ -61,23 +61,34 @@ public static class Player
         }
     }
 
-    static IEnumerable<GameObject> Tree(GameObject root)
+    static IEnumerable<GameObject> Tree(GameObject root, HashSet<GameObject> leaveOut = null)
     {
+        if (leaveOut != null && leaveOut.Contains(root))
+        {
+            yield break;
+        }
         yield return root;
         for (int i = 0; i < root.transform.childCount; i++)
         {
-            foreach (GameObject go in Tree(root.transform.GetChild(i).gameObject))
+            foreach (GameObject go in Tree(root.transform.GetChild(i).gameObject, leaveOut))
             {
                 yield return go;
             }
         }
     }
 
+    /// <summary>Active objects a tap can reach: the menus under the top one are covered by it.</summary>
     static IEnumerable<GameObject> Active()
     {
+        List<BaseMenu> menus = Menus();
+        HashSet<GameObject> covered = new HashSet<GameObject>();
+        for (int i = 0; i < menus.Count - 1; i++)
+        {
+            covered.Add(menus[i].gameObject);
+        }
         foreach (GameObject root in Scene.roots)
         {
-            foreach (GameObject go in Tree(root))
+            foreach (GameObject go in Tree(root, covered))
             {
                 if (go.activeInHierarchy)
                 {
