@@ -60,7 +60,7 @@ public class Shopping : BaseMenu
         // currentLevel already counts across categories (category 2 starts at 20); it indexes the
         // GameStats tables.
         level = GameManager.Instance.currentLevel;
-        // The first five flattened levels show the power-up tutorial hints.
+        // The first levels show the power-up tutorial hints.
         if (level <= 5)
         {
             tutorial = 1;
