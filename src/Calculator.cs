@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -100,17 +101,17 @@ public class Calculator : MonoBehaviour
 
         if (decimalCount < 2)
         {
-            int temp = 0;
+            float temp = 0;
             if (tempCost != null)
             {
-                temp = int.Parse(tempCost);
+                float.TryParse(tempCost, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out temp);
             }            
 
             bool matchingCost = false;
 
-            if (temp == currentItemCost)
+            if (currentItemCost > 0 && temp == currentItemCost)
             {
-                cost += temp; //set total cost
+                cost += (int)temp; //set total cost
 
                 int parseCount = ParseText(cost.ToString());
 
@@ -123,7 +124,7 @@ public class Calculator : MonoBehaviour
                 historyText.text = historyText.text + "+ $" + PrintCost(parseHistCount, tempCost) + "\n";
 
                 matchingCost = true;
-                GamePlay.Instance.coinsEarned += temp;
+                GamePlay.Instance.coinsEarned += (int)temp;
                 GamePlay.Instance.OrderMoveable();
             }
 

@@ -18,8 +18,8 @@ public class LevelComplete : BaseMenu
 		GameManager.Instance.lightbulb.SetActive (false);
 		SoundManager.Instance.BGM.volume = 0.15f;
 		stars = 1;
-		// Stars grow with timeTaken: 1 below 30, 2 from 30, 3 from 60. E.g. 45 seconds gives 2
-		// stars.
+		// timeTaken is the share of the timer bar left (0 to 100, see StopTimer), so quicker play
+		// earns more stars: 1 below 30, 2 from 30, 3 from 60.
 		if(GamePlay.Instance.timeTaken >= 60.0f)
 		{
 			stars = 3;
@@ -40,8 +40,11 @@ public class LevelComplete : BaseMenu
 		}
 		coinsEarned.text = GamePlay.Instance.total.ToString();
 		GameManager.Instance.coins += GamePlay.Instance.total;
-		// Stars for this level are stored before CalculateStars totals them.
-		GameStats.levelStars[GamePlay.Instance.level] = stars;
+		// The level keeps its best stars, stored before CalculateStars totals them.
+		if(stars > GameStats.levelStars[GamePlay.Instance.level])
+		{
+			GameStats.levelStars[GamePlay.Instance.level] = stars;
+		}
 		GameManager.Instance.CalculateStars();
 		// Unlocks the next level only when the level just played is the highest reached; replaying
 		// an earlier level does not unlock another.

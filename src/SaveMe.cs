@@ -79,9 +79,12 @@ public class SaveMe : BaseMenu
         {
             if (GameManager.Instance.icecreams >= 1)
             {
-                // Unlike the candy branch there is no null check on Shopping here.
-                Shopping.Instance.StartTimerAgain();
-                Shopping.Instance.Icecream();
+                // As in the candy branch, Shopping may be absent here.
+                if (Shopping.Instance != null)
+                {
+                    Shopping.Instance.StartTimerAgain();
+                    Shopping.Instance.Icecream();
+                }
                 GameManager.Instance.lightbulb.SetActive(true);
                 MenuManager.Instance.PopMenu();
             }

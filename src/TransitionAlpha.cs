@@ -133,7 +133,7 @@ public class TransitionAlpha : BaseTween
                     completeAction.RemoveAllListeners();
                     break;
                 case TweenType.Loop:
-                    t_ = 0f;
+                    t_ = dir_ == 1 ? 0f : currentParam_.duration;
                     temp_ = target;
                     temp_.a = dir_ == 1 ? from : to;
                     target = temp_;

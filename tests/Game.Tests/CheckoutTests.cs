@@ -64,6 +64,12 @@ public class CheckoutTests : Play
         Run("click calculator Clear");
         Assert.Equal("", Till.POSMachineText.text);
         Assert.Null(Till.tempCost);
+        Run("click calculator EnterCost " + OrderController.instance.orderPrice + ".00");
+        Run("click calculator AddCost");
+        Assert.Equal("+ $" + OrderController.instance.orderPrice + ".00\n", Till.historyText.text);
+        Run("click calculator AddCost");
+        Assert.Equal("Incorrect Price Entered", Till.POSMachineText.text);
+        Assert.Equal(1, Till.itemCount);
     }
 
     [Fact]

@@ -95,6 +95,11 @@ public class LevelTests : Play
         Run("click CloseButtonCallBack");
         Top<LevelFailed>();
         Assert.Equal(1, game.candies);
+        Run("click HomeButtonCallBack");
+        game.icecreams = 1;
+        MenuManager.Instance.PushMenu(State.SaveMePopup);
+        Run("click IceCreamButtonCallBack");
+        Top<MainMenu>();
     }
 
     [Fact]
