@@ -51,7 +51,6 @@ public class CurrencyDragable : MonoBehaviour, IDragHandler, IBeginDragHandler, 
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        Vector3 localPos = GetComponent<RectTransform>().localPosition;
         GetComponent<RectTransform>().localPosition = startPosition;
         gameObject.GetComponent<TransitionScale>().enabled = true;
 

@@ -137,7 +137,7 @@ public class OrderController : MonoBehaviour
         {
             // Slot i of positions takes the i-th picked item, so positions needs at least n
             // entries.
-            transform.GetChild(randomList[i]).transform.position = new Vector3(positions[i].position.x, positions[i].position.y, positions[i].position.z);
+            transform.GetChild(randomList[i]).transform.position = positions[i].position;
             items[randomList[i]].GetComponent<Button>().enabled = true;
             items[randomList[i]].GetComponent<Button>().interactable = true;
             // Levels up to 2 show the tap hint.

@@ -54,7 +54,6 @@ public class OrderDragable : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        Vector3 temp = GetComponent<RectTransform>().localPosition;
         // Always snaps back; a successful drop has already hidden the object in a trigger
         // callback.
         GetComponent<RectTransform>().localPosition = startPosition;
