@@ -35,7 +35,7 @@ public class Calculator : MonoBehaviour
         SoundManager.Instance.Play_OneShot(SoundManager.Instance.posButton);
         for (int i = 0; i < buttons.Length; i++)
         {
-            buttons[i].transform.localScale = new Vector3(1, 1, 1);
+            buttons[i].transform.localScale = Vector3.one;
             buttons[i].GetComponent<TransitionScale>().enabled = false;
         }
         if (GamePlay.Instance.tutorial == 1)

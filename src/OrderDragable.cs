@@ -71,7 +71,7 @@ public class OrderDragable : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
             this.gameObject.GetComponent<TransitionScale>().enabled = false;
             this.gameObject.GetComponent<OrderDragable>().enabled = false;
             this.gameObject.SetActive(false);
-            transform.localPosition = new Vector2(0, 0);
+            transform.localPosition = Vector3.zero;
             other.gameObject.GetComponent<TransitionScale>().enabled = false;
             OrderController.instance.PrepareOrder();
         }
