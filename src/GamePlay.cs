@@ -20,7 +20,7 @@ public class GamePlay : BaseMenu
     public int itemPriceHigh = 20;
     public int coinsEarned;
     public int total;
-    public float timeTaken;
+    public float timeLeft;
     public Text uiCoinsText;
     public Text uiCustomerCountText;
     public Text uiCandyCountText;
@@ -171,7 +171,7 @@ public class GamePlay : BaseMenu
     {
         SoundManager.Instance.loop.Stop();
         // Adds the remaining fraction as a share of 100 per customer, as Shopping does.
-        timeTaken += (timerBar.fillAmount * 100) / customers;
+        timeLeft += (timerBar.fillAmount * 100) / customers;
         timer.SetActive(false);
         StopCoroutine("Timer");
     }

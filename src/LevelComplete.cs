@@ -18,13 +18,13 @@ public class LevelComplete : BaseMenu
 		GameManager.Instance.lightbulb.SetActive (false);
 		SoundManager.Instance.BGM.volume = 0.15f;
 		stars = 1;
-		// timeTaken is the share of the timer bar left (0 to 100, see StopTimer), so quicker play
+		// timeLeft is the share of the timer bar left (0 to 100, see StopTimer), so quicker play
 		// earns more stars: 1 below 30, 2 from 30, 3 from 60.
-		if(GamePlay.Instance.timeTaken >= 60.0f)
+		if(GamePlay.Instance.timeLeft >= 60.0f)
 		{
 			stars = 3;
 		}
-		else if(GamePlay.Instance.timeTaken >= 30.0f)
+		else if(GamePlay.Instance.timeLeft >= 30.0f)
 		{
 			stars = 2;
 		}

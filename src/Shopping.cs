@@ -36,7 +36,7 @@ public class Shopping : BaseMenu
     public CustomerShopping[] customer;
     bool isPlaying;
     public Image timerBar;
-    public float timeTaken;
+    public float timeLeft;
     public static int n;
 	public int CustomerNumber;
 	public int itemCounter;
@@ -121,7 +121,7 @@ public class Shopping : BaseMenu
         SoundManager.Instance.loop.Stop();
         // Adds the remaining fraction as a share of 100 per customer, e.g. 4 customers each
         // finishing at 0.5 fill give 4 * 12.5 = 50.
-        timeTaken += (timerBar.fillAmount * 100)/customers;
+        timeLeft += (timerBar.fillAmount * 100)/customers;
         timer.SetActive(false);
         StopCoroutine("Timer");
     }

@@ -160,7 +160,7 @@ public class CheckoutTests : Play
         {
             MenuManager.Instance.PushMenu(State.GamePlay);
             Run("wait 0.1");
-            GamePlay.Instance.timeTaken = pair.Item1;
+            GamePlay.Instance.timeLeft = pair.Item1;
             MenuManager.Instance.PushMenu(State.LevelComplete);
             Run("wait 0.1");
             Assert.Equal(pair.Item2, GameStats.levelStars[0]);
