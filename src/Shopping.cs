@@ -37,7 +37,7 @@ public class Shopping : BaseMenu
     bool isPlaying;
     public Image timerBar;
     public float timeLeft;
-    public static int n;
+    public static int customerIndex;
 	public int CustomerNumber;
 	public int itemCounter;
 	public int positionIndex;
@@ -80,8 +80,9 @@ public class Shopping : BaseMenu
         // Makes OrderController.instance point at this category's controller, which later calls
         // use.
         OrderController.SetInstance(orderControllers[GameManager.Instance.currentCategory - 1]);
-        // n is static, so it must be reset here or a replay would start at the previous customer.
-        n = 0;
+        // customerIndex is static, so it must be reset here or a replay would start at the previous
+        // customer.
+        customerIndex = 0;
 	}
 
     public void Play()
@@ -181,7 +182,7 @@ public class Shopping : BaseMenu
 
     public void SelectCustomer()
     {
-		CustomerNumber = n;
+		CustomerNumber = customerIndex;
 		itemCounter = noOfItems;
 		positionIndex = 0;
         customer[CustomerNumber].gameObject.SetActive(true);
@@ -210,7 +211,7 @@ public class Shopping : BaseMenu
         UpdateHUD();
         if (noOfCustomers > 0)
         {
-			n++;
+			customerIndex++;
 			SelectCustomer();
         }
         else
