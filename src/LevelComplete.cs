@@ -87,9 +87,6 @@ public class LevelComplete : BaseMenu
 		StopCoroutine ("Shimmer");
 	}
 
-	/// <summary>
-	/// Public so it can be called from outside, with no caller shown here.
-	/// </summary>
 	public void Ding()
 	{
 		SoundManager.Instance.Play_OneShot (SoundManager.Instance.bell);
